@@ -2,6 +2,8 @@ using UnityEngine;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
+namespace _Scripts;
+
 public static class SaveAndLoad
 {
 	public static void SaveAll()

@@ -6,6 +6,8 @@ using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using UnityEngine.SocialPlatforms;
 
+namespace _Scripts;
+
 public static class SaveAndLoadCloud {
 
 	private static ISavedGameMetadata currentGameData;
@@ -91,7 +93,8 @@ public static class SaveAndLoadCloud {
 
     public static void AutoSave()
     {
-        string descriptionString, saveDataString;
+        string descriptionString;
+        byte[] saveDataString;
         SavedGameMetadataUpdate updatedMetadata;
 
         Debug.Log("AutoSave Function");
