@@ -50,6 +50,14 @@ public abstract class GameTest : IDisposable
 
     protected static T Make<T>(string name) where T : Component => new GameObject(name, typeof(RectTransform), typeof(T)).GetComponent<T>();
 
+    /// <summary>The wave banner with its labels, as the HUD holds it.</summary>
+    protected static WaveBanner Banner()
+    {
+        var go = new GameObject("WaveBanner", typeof(RectTransform), typeof(UnityEngine.UI.Text), typeof(CanvasGroup));
+        return Wire<WaveBanner>(go, "waveBannerCanvasGroup", Make<CanvasGroup>("WaveGroup"), "waveLabel", Make<RectTransform>("WaveLabel"),
+            "waveNo", Make<RectTransform>("WaveNo"), "waveNoT", Make<UnityEngine.UI.Text>("WaveNoText"));
+    }
+
     /// <summary>The object the scripts look up for their sounds.</summary>
     protected static AudioSource[] EventSystem() =>
         new GameObject("EventSystem", typeof(AudioSource), typeof(AudioSource), typeof(AudioSource)).GetComponents<AudioSource>();
