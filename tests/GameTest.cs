@@ -23,10 +23,16 @@ public abstract class GameTest : IDisposable
         Ship.instance = new Ship();
         GSettings.instance = new GSettings();
         AchievementTracking.instance = new AchievementTracking();
-        foreach (FieldInfo f in typeof(SaveAndLoadCloud).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+        ForgetCloud();
         AudioListener.volume = 1f;
         QualitySettings.antiAliasing = 0;
+    }
+
+    /// <summary>SaveAndLoadCloud's own state, as on a fresh start of the game.</summary>
+    protected static void ForgetCloud()
+    {
+        foreach (FieldInfo f in typeof(SaveAndLoadCloud).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+            f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
     }
 
     public void Dispose()
