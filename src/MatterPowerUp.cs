@@ -45,7 +45,7 @@ public class MatterPowerUp : MonoBehaviour
             foreach (GameObject asteroid in asteroids)
             {
                 // Only asteroids beyond z = 60 qualify, and each pass skips any already marked.
-                if (asteroid.transform.position.z > 60 && asteroidsMarked.Contains(asteroid) == false) //only collect at the back of the view
+                if (i > 0 && asteroid.transform.position.z > 60 && asteroidsMarked.Contains(asteroid) == false) //only collect at the back of the view
                 {
                     // Everything within radius 45 of the converted asteroid gets marked, so
                     // neighbours are not converted as well in this pass.

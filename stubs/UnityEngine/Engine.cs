@@ -10,27 +10,30 @@ namespace UnityEngine
 {
     public static class Time
     {
+        static double scaled, unscaled;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
-        public static float realtimeSinceStartup => unscaledTime;
+        public static float time => (float)scaled;
+        public static float unscaledTime => (float)unscaled;
+        public static float realtimeSinceStartup => (float)unscaled;
         public static int frameCount { get; private set; }
+        internal static double exactTime => scaled;
 
         internal static void Advance(float frame)
         {
             frameCount++;
             unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
-            unscaledTime += frame;
-            time += deltaTime;
+            unscaled += frame;
+            scaled += (double)frame * timeScale;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = unscaledDeltaTime = 0f;
+            scaled = unscaled = 0;
             frameCount = 0;
         }
     }
