@@ -81,24 +81,23 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Placeholder prefabs: Resources/&lt;path&gt;.prefab beside the game's assembly, one blank child per line.</summary>
+    /// <summary>Placeholder prefabs: Resources/&lt;path&gt;.prefab beside the game's assembly, one blank child per line.
+    /// Paths match ignoring case, as the engine's do.</summary>
     public static class Resources
     {
         static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
+        static string[] Files => Directory.Exists(Root) ? Directory.GetFiles(Root, "*.prefab", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
+        static string Relative(string file) => Path.GetRelativePath(Root, file).Replace('\\', '/');
 
         public static T Load<T>(string path) where T : Object
         {
-            string file = Path.Combine(Root, path + ".prefab");
-            return File.Exists(file) ? Prefab(file) as T : null;
+            string file = Files.FirstOrDefault(f => string.Equals(Relative(f), path + ".prefab", StringComparison.OrdinalIgnoreCase));
+            return file == null ? null : Prefab(file) as T;
         }
 
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            string folder = Path.Combine(Root, path);
-            if (!Directory.Exists(folder)) return new T[0];
-            return Directory.GetFiles(folder, "*.prefab").OrderBy(f => f, StringComparer.Ordinal).Select(Prefab).OfType<T>().ToArray();
-        }
+        public static T[] LoadAll<T>(string path) where T : Object =>
+            Files.Where(f => string.Equals(Path.GetDirectoryName(Relative(f)).Replace('\\', '/'), path, StringComparison.OrdinalIgnoreCase)).Select(Prefab).OfType<T>().ToArray();
 
         static GameObject Prefab(string file)
         {

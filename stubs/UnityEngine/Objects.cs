@@ -250,7 +250,9 @@ namespace UnityEngine
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        Quaternion local = Quaternion.identity;
+        /// <summary>Set rotations are normalized; an all-zero one becomes the identity, as in the engine.</summary>
+        public Quaternion localRotation { get => local; set => local = Quaternion.Normalize(value); }
         public Vector3 localScale = Vector3.one;
 
         internal void CopyFrom(Transform t)
