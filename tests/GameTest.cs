@@ -17,15 +17,21 @@ public abstract class GameTest : IDisposable
         Host.Reset();
         Directory.CreateDirectory(saves);
         Application.persistentDataPath = saves;
+        FreshState();
+        ForgetCloud();
+        AudioListener.volume = 1f;
+        QualitySettings.antiAliasing = 0;
+    }
+
+    /// <summary>The six saved objects as a new install has them.</summary>
+    protected static void FreshState()
+    {
         Matter.instance = new Matter();
         Scores.instance = new Scores();
         Unlocks.instance = new Unlocks();
         Ship.instance = new Ship();
         GSettings.instance = new GSettings();
         AchievementTracking.instance = new AchievementTracking();
-        ForgetCloud();
-        AudioListener.volume = 1f;
-        QualitySettings.antiAliasing = 0;
     }
 
     /// <summary>SaveAndLoadCloud's own state, as on a fresh start of the game.</summary>

@@ -14,12 +14,7 @@ public class SaveTests : GameTest
         AchievementTracking.instance.maxShieldsMade = 4;
         SaveAndLoad.SaveAll();
 
-        Matter.instance = new Matter();
-        Scores.instance = new Scores();
-        Unlocks.instance = new Unlocks();
-        Ship.instance = new Ship();
-        GSettings.instance = new GSettings();
-        AchievementTracking.instance = new AchievementTracking();
+        FreshState();
         SaveAndLoad.LoadAll();
 
         Assert.Equal(250, Matter.instance.amount);

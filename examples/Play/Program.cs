@@ -33,9 +33,11 @@ GameObject Flying(string name, string tag = "Untagged")
     o.SetActive(false);
     return o;
 }
-// The marker spans the three lanes, halfway to the ship at first.
+// The marker spans the three lanes, halfway to the ship at first; its collider sits behind it, so a
+// row spawned just before the spawner places it is not caught.
 var marker = Flying("WaveMarker");
 marker.GetComponent<SphereCollider>().radius = 6f;
+marker.GetComponent<SphereCollider>().center = new Vector3(0, 0, 7);
 marker.transform.position = new Vector3(0, 0, 50);
 marker.AddComponent<WaveMarker>().Set("gameScoring", scoring).Set("scoreText", scoreText).Set("waveBanner", banner);
 
