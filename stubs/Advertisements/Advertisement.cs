@@ -15,15 +15,13 @@ namespace UnityEngine.Advertisements
     {
         public static bool ready = true;
         public static ShowResult result = ShowResult.Finished;
-        public static int shown;
 
-        static Advertisement() { Host.Resetting += () => { ready = true; result = ShowResult.Finished; shown = 0; }; }
+        static Advertisement() { Host.Resetting += () => { ready = true; result = ShowResult.Finished; }; }
 
         public static bool IsReady(string placementId) => ready;
 
         public static void Show(string placementId, ShowOptions options)
         {
-            shown++;
             options?.resultCallback?.Invoke(result);
         }
     }

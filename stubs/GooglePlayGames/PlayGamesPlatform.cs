@@ -40,7 +40,6 @@ namespace GooglePlayGames
         }
 
         public ILocalUser localUser => this;
-        public bool authenticated => signedIn;
         public bool IsAuthenticated() => signedIn;
         public ISavedGameClient SavedGame => savedGames;
 

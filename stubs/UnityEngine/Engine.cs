@@ -13,7 +13,6 @@ namespace UnityEngine
         static double scaled, unscaled;
         public static float timeScale = 1f;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)scaled;
         public static float unscaledTime => (float)unscaled;
         public static float realtimeSinceStartup => (float)unscaled;
@@ -23,7 +22,6 @@ namespace UnityEngine
         internal static void Advance(float frame)
         {
             frameCount++;
-            unscaledDeltaTime = frame;
             deltaTime = frame * timeScale;
             unscaled += frame;
             scaled += (double)frame * timeScale;
@@ -32,7 +30,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             scaled = unscaled = 0;
             frameCount = 0;
         }
@@ -172,7 +170,6 @@ namespace UnityEngine
     {
         public Vector3 center;
         public float radius = 0.5f;
-        public bool isTrigger;
         internal override Vector3 WorldCentre => transform.position + center;
         internal override float WorldRadius
         {

@@ -43,11 +43,6 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            return Instantiate(original, source == null ? Vector3.zero : source.transform.position, source == null ? Quaternion.identity : source.transform.rotation);
-        }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -58,7 +53,6 @@ namespace UnityEngine
         internal readonly bool asset;
         bool selfActive = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name) : this(name, false) { }
         public GameObject(string name, params Type[] types) : this(name, false, types) { }
@@ -158,7 +152,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Transform parent)
         {
-            var copy = new GameObject(name, false) { tag = tag, layer = layer, selfActive = selfActive };
+            var copy = new GameObject(name, false) { tag = tag, selfActive = selfActive };
             copy.transform.CopyFrom(transform);
             if (parent != null) { copy.transform.parentTransform = parent; parent.children.Add(copy.transform); }
             foreach (var c in components.Skip(1)) copy.AttachComponent(c.CloneFor(copy));
@@ -275,7 +269,6 @@ namespace UnityEngine
         }
         public Vector3 forward => rotation * Vector3.forward;
         public Transform parent { get => parentTransform; set => SetParent(value); }
-        public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
         public void SetParent(Transform newParent) => SetParent(newParent, true);

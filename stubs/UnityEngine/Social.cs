@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
 {
     public interface ILocalUser
     {
-        bool authenticated { get; }
         void Authenticate(Action<bool> callback);
     }
 
@@ -21,7 +20,6 @@ namespace UnityEngine.SocialPlatforms
     internal sealed class LocalPlatform : ISocialPlatform, ILocalUser
     {
         public ILocalUser localUser => this;
-        public bool authenticated => false;
         public void Authenticate(Action<bool> callback) => callback(false);
         public void ReportScore(long score, string board, Action<bool> callback) => callback(false);
         public void ReportProgress(string achievementID, double progress, Action<bool> callback) => callback(false);

@@ -64,14 +64,12 @@ namespace UnityEngine.UI
         readonly List<UIVertex> vertices = new List<UIVertex>();
         readonly List<int> indices = new List<int>();
 
-        public VertexHelper() { }
         public VertexHelper(List<UIVertex> stream)
         {
             vertices.AddRange(stream);
             for (int i = 0; i < stream.Count; i++) indices.Add(i);
         }
 
-        public int currentVertCount => vertices.Count;
         public void GetUIVertexStream(List<UIVertex> stream)
         {
             stream.Clear();
