@@ -85,7 +85,8 @@ namespace UnityEngine
     {
         static readonly Dictionary<string, GameObject> loaded = new Dictionary<string, GameObject>();
         static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
-        static string[] Files => Directory.Exists(Root) ? Directory.GetFiles(Root, "*.prefab", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
+        static string[] files;
+        static string[] Files => files ??= Directory.Exists(Root) ? Directory.GetFiles(Root, "*.prefab", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal).ToArray() : new string[0];
         static string Relative(string file) => Path.GetRelativePath(Root, file).Replace('\\', '/');
 
         public static T Load<T>(string path) where T : Object
