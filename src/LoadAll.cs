@@ -17,6 +17,7 @@ public class LoadAll : MonoBehaviour
         SaveAndLoad.LoadUnlocks();
         SaveAndLoad.LoadShip();
         SaveAndLoad.LoadSettings();
+        SaveAndLoad.LoadAchievements();
     }
 
     private void Start()

@@ -48,14 +48,16 @@ public class AccountTests : GameTest
         Matter.instance.amount = 30;
         Scores.instance.waves = 9;
         GSettings.instance = new GSettings { muteAudio = true, antiAliasing = true, GPlayLoginAutomatically = true };
+        AchievementTracking.instance = new AchievementTracking { maxShieldsMade = 12, customizerUnlocked = true };
         SaveAndLoad.SaveAll();
+        AchievementTracking.instance = new AchievementTracking();
         Matter.instance = new Matter();
         Scores.instance = new Scores();
         Unlocks.instance = new Unlocks();
         GSettings.instance = new GSettings();
 
         new GameObject("LoadAll", typeof(LoadAll));
-        Assert.Equal(30, Matter.instance.amount);
+        Assert.Equal((30, 12, true), (Matter.instance.amount, AchievementTracking.instance.maxShieldsMade, AchievementTracking.instance.customizerUnlocked));
         Host.Step();
 
         Assert.Same(Play, Social.Active);
