@@ -9,6 +9,6 @@ public class ThrusterMaster : MonoBehaviour
 
     void Update()
     {
-        transform.localPosition = new Vector3(transform.localPosition.x, yPosition, transform.localPosition.z);
+        transform.position = new Vector3(transform.position.x, yPosition, transform.position.z);
     }
 }

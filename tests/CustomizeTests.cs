@@ -162,7 +162,9 @@ public class CustomizeTests : GameTest
         Transform thrusters = s.thrusters.transform.parent.GetChild(0);
         Assert.Equal("DefaultThrusters", thrusters.name);
         Transform master = thrusters.GetChild(0), cube = thrusters.GetChild(1);
-        Assert.Equal(0.015f, master.GetComponent<ThrusterMaster>().yPosition);
+        Host.Step();
+        Assert.Equal(0.015f, master.position.y, 4);
+        Assert.Equal(0.015f, cube.position.y, 4);
         Assert.Same(master, cube.GetComponent<ThrusterCubeConnectors>().master);
     }
 
