@@ -23,7 +23,7 @@ public class CategoryButton: MonoBehaviour {
 	public void Press(string category) {
 		equipButton.currentCategory = category;
 		thisCategory.interactable = false;
-		// Pressed look. Enable raises it by the same 5 units.
+		// Pressed look. Enable raises a pressed tab by the same 5 units.
 		gameObject.transform.position -= new Vector3(0, 5F);
 		EnumerateGameObjects.instance.ShowCosmetics ("Unlocks/" + category);
 		foreach (GameObject cat in otherCategories)
@@ -34,6 +34,8 @@ public class CategoryButton: MonoBehaviour {
 	}
 
 	void Enable() {
+		if (thisCategory.interactable)
+			return;
 		thisCategory.interactable = true;
 		gameObject.transform.position += new Vector3(0, 5F);
 	}

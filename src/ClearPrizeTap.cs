@@ -8,7 +8,7 @@ public class ClearPrizeTap : MonoBehaviour {
         StartCoroutine(Timer());
     }
 
-    void FixedUpdate() {
+    void Update() {
         // Taps are ignored for the first second, then the first touch asks the parent to toggle
         // its size once.
         if(Input.touchCount > 0 && timerEnded) {

@@ -92,11 +92,11 @@ public class EquipButton : MonoBehaviour {
 			break;
 		}
 		// The achievement is reported only when signed in and both body and thrusters are
-		// non-default. The callback sets the flag and saves the achievements.
+		// non-default. A successful report sets the flag and saves the achievements.
 		if (GooglePlayGames.PlayGamesPlatform.Instance.IsAuthenticated()) {
 		if (!AchievementTracking.instance.customizerUnlocked) {
 			if (Ship.instance.thrusters != "Default" && Ship.instance.body != "Default") {
-                Social.ReportProgress("ACHIEVEMENT_ID_CUSTOMIZER", 100.0f, (bool success) => {AchievementTracking.instance.customizerUnlocked = true; SaveAndLoad.SaveAchievements();});
+                Social.ReportProgress("ACHIEVEMENT_ID_CUSTOMIZER", 100.0f, (bool success) => {if (success) {AchievementTracking.instance.customizerUnlocked = true; SaveAndLoad.SaveAchievements();}});
 			}
 		}
 		}

@@ -10,10 +10,11 @@ public class HighlighterImage : MonoBehaviour {
     public Image image;
 
     /// <summary>
-    /// Start and OnEnable both run on the first activation, so two loops run at the same time at
-    /// first.
+    /// Start and OnEnable both run on the first activation; Start stops the loop OnEnable began, so
+    /// only one loop runs.
     /// </summary>
     void Start() {
+        StopAllCoroutines();
         StartCoroutine(animateImage());
     }
     void OnEnable() {

@@ -16,7 +16,7 @@ public class NextStepButton : MonoBehaviour {
         cdTimerStart = Time.unscaledTime + buttonActivationDelay;
     }
 
-    void FixedUpdate() {
+    void Update() {
         if(Input.touchCount > 0 && cdTimerStart < Time.unscaledTime) {
             receiver.SendMessage("Continue");
             // Removes only this component, so that Continue is sent at most once.

@@ -62,15 +62,15 @@ public class PauseScript : MonoBehaviour
 
         resumeT.text = "3";
         resumeT.color = c;
-        // DOTween tweens run on real time here, since the countdown advances while timeScale is
-        // still 0.
-        yield return resumeT.DOFade(0, 1).WaitForCompletion();
+        // SetUpdate(true) runs these tweens on real time, since the countdown advances while
+        // timeScale is still 0.
+        yield return resumeT.DOFade(0, 1).SetUpdate(true).WaitForCompletion();
         resumeT.text = "2";
         resumeT.color = c;
-        yield return resumeT.DOFade(0, 1).WaitForCompletion();
+        yield return resumeT.DOFade(0, 1).SetUpdate(true).WaitForCompletion();
         resumeT.text = "1";
         resumeT.color = c;
-        yield return resumeT.DOFade(0, 1).WaitForCompletion();
+        yield return resumeT.DOFade(0, 1).SetUpdate(true).WaitForCompletion();
 
         Time.timeScale = tempTime;
 

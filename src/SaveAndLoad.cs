@@ -38,7 +38,7 @@ public static class SaveAndLoad
 		if(File.Exists(Application.persistentDataPath + "/ship.s"))
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
-			FileStream stream = File.Open(Application.persistentDataPath + "/ship.s", FileMode.Open);
+			using FileStream stream = File.Open(Application.persistentDataPath + "/ship.s", FileMode.Open);
 			Ship.instance = (Ship)formatter.Deserialize(stream);
 			stream.Close();
 		}
@@ -57,7 +57,7 @@ public static class SaveAndLoad
         if (File.Exists(Application.persistentDataPath + "/scores.s"))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(Application.persistentDataPath + "/scores.s", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/scores.s", FileMode.Open);
             Scores.instance = (Scores)formatter.Deserialize(stream);
             stream.Close();
         }
@@ -75,7 +75,7 @@ public static class SaveAndLoad
 		if(File.Exists(Application.persistentDataPath + "/unlocks.s"))
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
-			FileStream stream = File.Open(Application.persistentDataPath + "/unlocks.s", FileMode.Open);
+			using FileStream stream = File.Open(Application.persistentDataPath + "/unlocks.s", FileMode.Open);
 			Unlocks.instance = (Unlocks)formatter.Deserialize(stream);
 			stream.Close();
 		}
@@ -93,7 +93,7 @@ public static class SaveAndLoad
         if (File.Exists(Application.persistentDataPath + "/matter.s"))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(Application.persistentDataPath + "/matter.s", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/matter.s", FileMode.Open);
             Matter.instance = (Matter)formatter.Deserialize(stream);
             stream.Close();
         }
@@ -111,7 +111,7 @@ public static class SaveAndLoad
         if (File.Exists(Application.persistentDataPath + "/gsettings.s"))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(Application.persistentDataPath + "/gsettings.s", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/gsettings.s", FileMode.Open);
             GSettings.instance = (GSettings)formatter.Deserialize(stream);
             stream.Close();
         }
@@ -128,7 +128,7 @@ public static class SaveAndLoad
         if (File.Exists(Application.persistentDataPath + "/achievements.s"))
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream stream = File.Open(Application.persistentDataPath + "/achievements.s", FileMode.Open);
+            using FileStream stream = File.Open(Application.persistentDataPath + "/achievements.s", FileMode.Open);
             AchievementTracking.instance = (AchievementTracking)formatter.Deserialize(stream);
             stream.Close();
         }

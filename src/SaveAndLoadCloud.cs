@@ -127,6 +127,11 @@ public static class SaveAndLoadCloud {
 
         savedGameClient.OpenWithAutomaticConflictResolution("Save", DataSource.ReadCacheOrNetwork, ConflictResolutionStrategy.UseLongestPlaytime, (savedGameReqStat, openedData) =>
         {
+            if (savedGameReqStat != SavedGameRequestStatus.Success)
+            {
+                Debug.Log("Save Failed: " + savedGameReqStat);
+                return;
+            }
             currentGameData = openedData;
 
             descriptionString = "Saved On: " + System.DateTime.Now;

@@ -5,7 +5,7 @@ public class TouchRotate : MonoBehaviour {
 	RaycastHit hit;
 	public Camera cam;
 
-	void FixedUpdate () {
+	void Update () {
 		if (Input.touchCount > 0) {					
 			switch (Input.GetTouch (0).phase) {
 			case TouchPhase.Began:

@@ -241,6 +241,11 @@ public class AccountTests : GameTest
         Unlocks.instance = new Unlocks();
         SaveAndLoad.LoadUnlocks();
         Assert.Equal(2, Unlocks.instance.unlockedItems.Count);
+        Play.SignOut();
+        SaveAndLoadCloud.AutoSave();
+        Play.Authenticate(null);
+        SaveAndLoadCloud.AutoSave();
+        Assert.Equal(new[] { "Ghost", "Red" }, ReadCloud().unlocks.unlockedItems);
 
         SaveAndLoadCloud.DeleteAllSaves();
         Assert.Empty(AllSaves());

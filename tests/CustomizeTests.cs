@@ -73,7 +73,7 @@ public class CustomizeTests : GameTest
         Host.Run(0.3f);
         Assert.Equal(new[] { "Explorer", "Matter Carrier", "Matter Harvester", "Strafer" }, Names(s));
         Assert.Equal((12f, 4f), (s.list.itemPosition, s.list.itemSpacing));
-        Assert.Equal((-5f, 5f), (ships.transform.position.y, other.transform.position.y));
+        Assert.Equal((-5f, 0f), (ships.transform.position.y, other.transform.position.y));
         Assert.False(ships.GetComponent<Button>().interactable || s.left.interactable);
         Assert.Equal("EXPLORER", GameObject.Find("Selected").GetComponent<Text>().text);
         Assert.Equal(("LOCKED", "$0.99"), (s.label.text, s.price.text));
@@ -91,7 +91,9 @@ public class CustomizeTests : GameTest
         Host.Step();
         Input.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(30, 0) });
         Host.Step();
-        Assert.Equal(before * Quaternion.Euler(0, 2 * 20f / 60 - 30, 0), strafer.transform.rotation);
+        Input.SetTouches(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(30, 0) });
+        Host.Step(0.05f);
+        Assert.Equal(before * Quaternion.Euler(0, 20f * (2f / 60 + 0.05f) - 60, 0), strafer.transform.rotation);
     }
 
     [Fact]

@@ -163,6 +163,12 @@ public class PrizeTests : GameTest
         Assert.Equal(max, cam.rect);
         Assert.Null(tap.GetComponent<ClearPrizeTap>());
         Assert.Equal(1, receiver.continued);
+        Time.timeScale = 0;
+        Wire<NextStepButton>("Next", "receiver", receiver.gameObject);
+        Host.Run(0.7f);
+        Input.SetTouches(new Touch());
+        Host.Step();
+        Assert.Equal(2, receiver.continued);
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for the DOTween tweening library: every tween goes from the value at its start to its
-// end value over its duration, linearly whatever the ease, on unscaled time (the engine stand-in's
-// step drives it). Sequences, loops, callbacks, punches and WaitForCompletion as the scripts use them.
+// end value over its duration, linearly whatever the ease, on scaled time, or on unscaled time after
+// SetUpdate(true) (the engine stand-in's step drives it). Sequences, loops, callbacks, punches and WaitForCompletion as the scripts use them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +27,7 @@ namespace DG.Tweening
 
         static void Update(float unscaled)
         {
-            foreach (Tween t in running.ToArray()) if (!t.killed && t.playing) t.Advance(unscaled);
+            foreach (Tween t in running.ToArray()) if (!t.killed && t.playing) t.Advance(t.independent ? unscaled : Time.deltaTime);
             running.RemoveAll(t => t.killed);
         }
 
@@ -47,7 +47,7 @@ namespace DG.Tweening
     public abstract class Tween
     {
         internal float duration, elapsed;
-        internal bool playing = true, killed, completed, backwards, autoKill = true, begun;
+        internal bool playing = true, killed, completed, backwards, autoKill = true, begun, independent;
         internal int loops = 1;
         internal object target;
         internal TweenCallback onComplete, onUpdate;
@@ -143,6 +143,7 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease, float amplitude, float period) where T : Tween => t;
         public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween => t;
         public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
+        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.independent = isIndependentUpdate; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween { t.autoKill = autoKill; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
