@@ -1,6 +1,7 @@
 // Stand-in for the DOTween tweening library: every tween goes from the value at its start to its
 // end value over its duration, linearly whatever the ease, on scaled time, or on unscaled time after
-// SetUpdate(true) (the engine stand-in's step drives it). Sequences, loops, callbacks, punches and WaitForCompletion as the scripts use them.
+// SetUpdate(true) (the engine stand-in's step drives it). Sequences, loops, callbacks, punches and
+// WaitForCompletion as the scripts use them.
 using System;
 using System.Collections.Generic;
 using System.Linq;
