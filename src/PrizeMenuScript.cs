@@ -1,19 +1,20 @@
 using _Scripts;
+using UnityEngine;
 using UnityEngine.UI;
 
-public class PrizeMenuScript : UnityEngine.MonoBehaviour {
-    [UnityEngine.SerializeField]
+public class PrizeMenuScript : MonoBehaviour {
+    [SerializeField]
     private UnlockPrize unlockPrizeScript;
     public Image canvasButtonImage;
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private Text itemNameText;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public string item;
-    [UnityEngine.HideInInspector]
+    [HideInInspector]
     public string category;
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private PrizeGemSequence prizeGemSequence;
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private BackButton backButton;
     public ButtonMode buttonMode;
 
@@ -23,10 +24,10 @@ public class PrizeMenuScript : UnityEngine.MonoBehaviour {
     /// </summary>
     private void Start() {
         if (Matter.instance.amount >= Prizes.prizeCost) {
-            this.buttonMode = ButtonMode.open;
-            this.unlockPrizeScript.NewPrize();
+            buttonMode = ButtonMode.open;
+            unlockPrizeScript.NewPrize();
         } else {
-            this.itemNameText.text = "Error. Tap to return.";
+            itemNameText.text = "Error. Tap to return.";
         }
     }
 
@@ -35,15 +36,15 @@ public class PrizeMenuScript : UnityEngine.MonoBehaviour {
     /// absent, before the null check is reached.
     /// </summary>
     private void OnEnable() {
-        var gameFade = UnityEngine.GameObject.Find("GameFade");
-        var prizeMenuCamera = UnityEngine.GameObject.Find("PrizeMenuCamera").GetComponent<UnityEngine.Camera>();
-        if ((UnityEngine.Object)gameFade != (UnityEngine.Object)null && (UnityEngine.Object)prizeMenuCamera != (UnityEngine.Object)null) {
-            gameFade.GetComponent<UnityEngine.Canvas>().worldCamera = prizeMenuCamera;
+        var gameFade = GameObject.Find("GameFade");
+        var prizeMenuCamera = GameObject.Find("PrizeMenuCamera").GetComponent<Camera>();
+        if (gameFade != null && prizeMenuCamera != null) {
+            gameFade.GetComponent<Canvas>().worldCamera = prizeMenuCamera;
         }
     }
 
     private void makeInteractable() {
-        ((Graphic)this.canvasButtonImage).raycastTarget = true;
+        canvasButtonImage.raycastTarget = true;
     }
 
     /// <summary>
@@ -51,17 +52,17 @@ public class PrizeMenuScript : UnityEngine.MonoBehaviour {
     /// both leave the menu.
     /// </summary>
     public void Press() {
-        switch (this.buttonMode) {
+        switch (buttonMode) {
             case ButtonMode.open:
-                ((Graphic)this.canvasButtonImage).raycastTarget = false;
-                this.buttonMode = ButtonMode.finish;
-                this.prizeGemSequence.StartSequence();
+                canvasButtonImage.raycastTarget = false;
+                buttonMode = ButtonMode.finish;
+                prizeGemSequence.StartSequence();
                 break;
             case ButtonMode.finish:
-                this.backButton.Press();
+                backButton.Press();
                 break;
             case ButtonMode.error:
-                this.backButton.Press();
+                backButton.Press();
                 break;
         }
     }

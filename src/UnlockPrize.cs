@@ -1,25 +1,28 @@
 using _Scripts;
 using DG.Tweening;
 using GooglePlayGames;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
-public class UnlockPrize : UnityEngine.MonoBehaviour
+public class UnlockPrize : MonoBehaviour
 {
     private string unlockedItem;
     private string itemCategory;
-    public UnityEngine.UI.Text nameT;
-    public UnityEngine.GameObject prizeBox;
-    private UnityEngine.GameObject prizeShown;
-    [UnityEngine.SerializeField]
-    private UnityEngine.Camera itemCam;
-    [UnityEngine.SerializeField]
+    public Text nameT;
+    public GameObject prizeBox;
+    private GameObject prizeShown;
+    [SerializeField]
+    private Camera itemCam;
+    [SerializeField]
     private PrizeMenuScript prizeMenuScript;
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private NextStepButton continueButton;
-    private UnityEngine.Vector3 spawnPos = default(UnityEngine.Vector3);
-    private UnityEngine.Quaternion spawnRot = default(UnityEngine.Quaternion);
-    private UnityEngine.Quaternion itemCamShipViewRot = new UnityEngine.Quaternion(0.3f, 0.0f, 0.0f, 1f);
-    private UnityEngine.Vector3 itemCamShipViewPos = new UnityEngine.Vector3(0.0f, 15f, 0.0f);
-    private UnityEngine.Vector3 itemCamThrusterViewPos = new UnityEngine.Vector3(0.0f, 13.5f, 0.0f);
+    private Vector3 spawnPos;
+    private Quaternion spawnRot;
+    private Quaternion itemCamShipViewRot = new Quaternion(0.3f, 0.0f, 0.0f, 1f);
+    private Vector3 itemCamShipViewPos = new Vector3(0.0f, 15f, 0.0f);
+    private Vector3 itemCamThrusterViewPos = new Vector3(0.0f, 13.5f, 0.0f);
 
     /// <summary>
     /// Gathers every winnable item not yet unlocked, keeping a parallel list of category indexes so
@@ -27,8 +30,8 @@ public class UnlockPrize : UnityEngine.MonoBehaviour
     /// </summary>
     public bool PickPrize()
     {
-        var remainingItems = new System.Collections.Generic.List<string>();
-        var remainingCategories = new System.Collections.Generic.List<int>();
+        var remainingItems = new List<string>();
+        var remainingCategories = new List<int>();
         foreach (var thruster in Prizes.winnable[0])
         {
             if (!Unlocks.instance.unlockedItems.Contains(thruster))
@@ -49,17 +52,17 @@ public class UnlockPrize : UnityEngine.MonoBehaviour
             return false;
         if (remainingItems.Count == 1)
         {
-            this.unlockedItem = remainingItems[0];
+            unlockedItem = remainingItems[0];
             // DetermineItemCategory also sets the spawn pose and the menu's category, so it must
             // run before ShowItem spawns the item.
-            this.itemCategory = this.DetermineItemCategory(remainingCategories[0]);
+            itemCategory = DetermineItemCategory(remainingCategories[0]);
         }
         else
         {
             // The upper bound is exclusive, so with 3 remaining items the pick is 0, 1 or 2.
-            var pick = UnityEngine.Random.Range(0, remainingItems.Count);
-            this.itemCategory = this.DetermineItemCategory(remainingCategories[pick]);
-            this.unlockedItem = remainingItems[pick];
+            var pick = Random.Range(0, remainingItems.Count);
+            itemCategory = DetermineItemCategory(remainingCategories[pick]);
+            unlockedItem = remainingItems[pick];
         }
         return true;
     }
@@ -70,52 +73,52 @@ public class UnlockPrize : UnityEngine.MonoBehaviour
     /// </summary>
     public void ShowItem(bool useCoins)
     {
-        if (this.PickPrize())
+        if (PickPrize())
         {
             // The path is Unlocks/<Thrusters|Ships>/<name>, so prefab names must match the prize
             // strings exactly.
-            var original = UnityEngine.Resources.Load<UnityEngine.GameObject>("Unlocks/" + this.itemCategory + "/" + this.unlockedItem);
-            var gameObject = (UnityEngine.GameObject) UnityEngine.Object.Instantiate((UnityEngine.Object)original, this.spawnPos, this.spawnRot);
-            gameObject.AddComponent<ItemRotater>();
-            gameObject.transform.SetParent(((UnityEngine.Component)this).transform);
+            var prefab = Resources.Load<GameObject>("Unlocks/" + itemCategory + "/" + unlockedItem);
+            var prize = Instantiate(prefab, spawnPos, spawnRot);
+            prize.AddComponent<ItemRotater>();
+            prize.transform.SetParent(transform);
             // Reset after parenting so spawnPos is taken relative to this object.
-            gameObject.transform.localPosition = this.spawnPos;
-            this.nameT.text = ((UnityEngine.Object)original).name.ToString();
-            if (this.itemCategory == "Thrusters")
+            prize.transform.localPosition = spawnPos;
+            nameT.text = prefab.name;
+            if (itemCategory == "Thrusters")
             {
-                this.nameT.text = this.nameT.text + " Thruster";
-                ((UnityEngine.Component)this.itemCam).transform.position = this.itemCamThrusterViewPos;
-                ((UnityEngine.Component)this.itemCam).transform.rotation = new UnityEngine.Quaternion(0.0f, 0.0f, 0.0f, 1f);
+                nameT.text += " Thruster";
+                itemCam.transform.position = itemCamThrusterViewPos;
+                itemCam.transform.rotation = new Quaternion(0.0f, 0.0f, 0.0f, 1f);
             }
-            if (this.itemCategory == "Ships")
+            if (itemCategory == "Ships")
             {
-                ((UnityEngine.Component)this.itemCam).transform.position = this.itemCamShipViewPos;
-                ((UnityEngine.Component)this.itemCam).transform.rotation = this.itemCamShipViewRot;
+                itemCam.transform.position = itemCamShipViewPos;
+                itemCam.transform.rotation = itemCamShipViewRot;
             }
-            this.prizeShown = gameObject;
+            prizeShown = prize;
             // Saves follow the deduction so matter, achievements and unlocks are stored together;
             // the cloud copy is written only when signed in.
-            Unlocks.instance.unlockedItems.Add(this.unlockedItem);
+            Unlocks.instance.unlockedItems.Add(unlockedItem);
             if (useCoins)
             {
-                Matter.instance.amount = Matter.instance.amount - Prizes.prizeCost;
-                _Scripts.SaveAndLoad.SaveMatter();
+                Matter.instance.amount -= Prizes.prizeCost;
+                SaveAndLoad.SaveMatter();
             }
-            this.prizeMenuScript.item = this.unlockedItem;
-            AchievementTracking.instance.matterPrizesOpened = AchievementTracking.instance.matterPrizesOpened + 1;
-            _Scripts.SaveAndLoad.SaveAchievements();
-            _Scripts.SaveAndLoad.SaveUnlocks();
+            prizeMenuScript.item = unlockedItem;
+            AchievementTracking.instance.matterPrizesOpened++;
+            SaveAndLoad.SaveAchievements();
+            SaveAndLoad.SaveUnlocks();
             if (PlayGamesPlatform.Instance.IsAuthenticated())
-                _Scripts.SaveAndLoadCloud.AutoSave();
-            this.prizeMenuScript.buttonMode =  PrizeMenuScript.ButtonMode.finish;
-            ((UnityEngine.UI.Graphic)this.prizeMenuScript.canvasButtonImage).raycastTarget = true;
+                SaveAndLoadCloud.AutoSave();
+            prizeMenuScript.buttonMode = PrizeMenuScript.ButtonMode.finish;
+            prizeMenuScript.canvasButtonImage.raycastTarget = true;
         }
         else
         {
-            this.prizeBox.SetActive(true);
-            this.prizeMenuScript.buttonMode = PrizeMenuScript.ButtonMode.error;
-            ((UnityEngine.UI.Graphic)this.prizeMenuScript.canvasButtonImage).raycastTarget = true;
-            this.nameT.text = "ERROR. NO MATTER HAS BEEN DEDUCTED";
+            prizeBox.SetActive(true);
+            prizeMenuScript.buttonMode = PrizeMenuScript.ButtonMode.error;
+            prizeMenuScript.canvasButtonImage.raycastTarget = true;
+            nameT.text = "ERROR. NO MATTER HAS BEEN DEDUCTED";
         }
     }
 
@@ -126,10 +129,10 @@ public class UnlockPrize : UnityEngine.MonoBehaviour
     {
         if (Matter.instance.amount >= Prizes.prizeCost)
         {
-            if ((UnityEngine.Object)this.prizeShown != (UnityEngine.Object)null)
-                UnityEngine.Object.Destroy((UnityEngine.Object)this.prizeShown);
-            this.prizeBox.SetActive(true);
-            this.nameT.text = "CREATE A PRIZE!";
+            if (prizeShown != null)
+                Destroy(prizeShown);
+            prizeBox.SetActive(true);
+            nameT.text = "CREATE A PRIZE!";
         }
     }
 
@@ -141,17 +144,17 @@ public class UnlockPrize : UnityEngine.MonoBehaviour
         switch (i)
         {
             case 0:
-                this.spawnPos = new UnityEngine.Vector3(0.0f, -0.35f, 0.3f);
-                this.spawnRot = UnityEngine.Quaternion.Euler(90f, 0.0f, 0.0f);
-                this.prizeMenuScript.category = "Thrusters";
+                spawnPos = new Vector3(0.0f, -0.35f, 0.3f);
+                spawnRot = Quaternion.Euler(90f, 0.0f, 0.0f);
+                prizeMenuScript.category = "Thrusters";
                 return "Thrusters";
             case 1:
-                this.spawnPos = new UnityEngine.Vector3(0.0f, 0.0f, 1.75f);
-                this.spawnRot = UnityEngine.Quaternion.Euler(0.0f, 0.0f, 0.0f);
-                this.prizeMenuScript.category = "Ships";
+                spawnPos = new Vector3(0.0f, 0.0f, 1.75f);
+                spawnRot = Quaternion.Euler(0.0f, 0.0f, 0.0f);
+                prizeMenuScript.category = "Ships";
                 return "Ships";
             default:
-                return (string)null;
+                return null;
         }
     }
 }
