@@ -22,8 +22,8 @@ public class LoadAll : MonoBehaviour
 
     private void Start()
     {
-        var builder = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
-        PlayGamesPlatform.InitializeInstance(builder);
+        var config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
+        PlayGamesPlatform.InitializeInstance(config);
         PlayGamesPlatform.Activate();
         if (GSettings.instance.muteAudio)
             AudioListener.volume = 0f;
@@ -34,19 +34,19 @@ public class LoadAll : MonoBehaviour
         // Signs in and pulls the cloud save only when the player chose automatic login.
         if (!GSettings.instance.GPlayLoginAutomatically)
             return;
-        Social.localUser.Authenticate((System.Action<bool>)(success =>
+        Social.localUser.Authenticate(success =>
         {
             if (success)
             {
                 if (Debug.isDebugBuild)
                     PlayGamesPlatform.DebugLogEnabled = true;
-                Debug.Log((object)"Login Successful");
+                Debug.Log("Login Successful");
                 SaveAndLoadCloud.AutoLoad();
             }
             else
             {
-                Debug.Log((object)"Login Failed");
+                Debug.Log("Login Failed");
             }
-        }));
+        });
     }
 }

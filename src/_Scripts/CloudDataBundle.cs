@@ -54,7 +54,7 @@ namespace _Scripts {
 
             using (var memoryStream = new System.IO.MemoryStream())
             {
-                binaryFormatter.Serialize((System.IO.Stream)memoryStream, (object)bundle);
+                binaryFormatter.Serialize(memoryStream, bundle);
                 return memoryStream.ToArray();
             }
         }
@@ -67,8 +67,8 @@ namespace _Scripts {
         {
             if (data == null || data.Length == 0)
             {
-                UnityEngine.Debug.Log((object)"Empty/Null byte array provided");
-                return (CloudDataBundle)null;
+                UnityEngine.Debug.Log("Empty/Null byte array provided");
+                return null;
             }
 
             using(var memoryStream = new System.IO.MemoryStream(data))
@@ -77,16 +77,14 @@ namespace _Scripts {
                 {
                     var binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                     binaryFormatter.Binder = new BundleTypeBinder();
-                    CloudDataBundle cloudDataBundle = (CloudDataBundle)binaryFormatter.Deserialize((System.IO.Stream)memoryStream);
-
-                    return cloudDataBundle;
+                    return (CloudDataBundle)binaryFormatter.Deserialize(memoryStream);
                 }
                 catch (Exception ex)
                 {
-                    UnityEngine.Debug.LogError((object)("Deserialization Error on CloudDataBundle: " + ex.Message));
+                    UnityEngine.Debug.LogError("Deserialization Error on CloudDataBundle: " + ex.Message);
                 }
             }
-            return (CloudDataBundle)null;
+            return null;
         }
 
         private sealed class BundleTypeBinder : System.Runtime.Serialization.SerializationBinder
