@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 public class Prizes
 {
   /// <summary>
@@ -8,9 +10,9 @@ public class Prizes
   /// Index 0 holds thruster names and index 1 ship names; UnlockPrize relies on this order for
   /// category folders.
   /// </summary>
-  public static System.Collections.Generic.List<string[]> winnable = new System.Collections.Generic.List<string[]>()
+  public static List<string[]> winnable = new List<string[]>()
   {
-    new string[8]
+    new string[]
     {
       "Red",
       "Orange",
@@ -21,7 +23,7 @@ public class Prizes
       "Anti-Matter",
       "Water"
     },
-    new string[4]
+    new string[]
     {
       "Explorer",
       "Matter Carrier",
@@ -29,7 +31,7 @@ public class Prizes
       "Matter Harvester"
     }
   };
-  public static System.Collections.Generic.List<string[]> achievable = new System.Collections.Generic.List<string[]>()
+  public static List<string[]> achievable = new List<string[]>()
   {
     new string[0],
     new string[0]

@@ -11,7 +11,7 @@ public class PurchasablePrizes : UnityEngine.MonoBehaviour {
             public string name { get; set; }
             public string storeID { get; set; }
     }
-    public System.Collections.Generic.List<PurchasableItem[]> purchasable = new List<PurchasableItem[]>()
+    public List<PurchasableItem[]> purchasable = new List<PurchasableItem[]>()
     {
         new PurchasableItem[] {
             new PurchasableItem() { name="Anti-Matter", storeID="anti_matter_thruster" },

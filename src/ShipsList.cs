@@ -1,4 +1,5 @@
 using _Scripts;
+using UnityEngine;
 
 public class ShipsList
 {
@@ -6,11 +7,11 @@ public class ShipsList
     /// Each entry pairs a thruster scale with a local offset, tuned per ship model; the offset's
     /// negative z places the thruster behind the hull.
     /// </summary>
-    public ShipThrusterParameters DefaultShip = new ShipThrusterParameters(new UnityEngine.Vector3(0.7f, 1.59f, 0.9f), new UnityEngine.Vector3(0f, 0.015f, -1.183f));
-    public ShipThrusterParameters Strafer = new ShipThrusterParameters(new UnityEngine.Vector3(1.25f, 1.4f, 1f), new UnityEngine.Vector3(0f, 0f, -1.2f));
-    public ShipThrusterParameters MatterCarrier = new ShipThrusterParameters(new UnityEngine.Vector3(0.9f, 1.7f, 1f), new UnityEngine.Vector3(0f, 0f, -1.2f));
-    public ShipThrusterParameters MatterHarvester = new ShipThrusterParameters(new UnityEngine.Vector3(1.7f, 1.1f, 1f), new UnityEngine.Vector3(0f, -0.06f, -1.35f));
-    public ShipThrusterParameters Explorer = new ShipThrusterParameters(new UnityEngine.Vector3(0.9f, 3.3f, 1f), new UnityEngine.Vector3(0f, 0f, -1.2f));
+    public ShipThrusterParameters DefaultShip = new ShipThrusterParameters(new Vector3(0.7f, 1.59f, 0.9f), new Vector3(0f, 0.015f, -1.183f));
+    public ShipThrusterParameters Strafer = new ShipThrusterParameters(new Vector3(1.25f, 1.4f, 1f), new Vector3(0f, 0f, -1.2f));
+    public ShipThrusterParameters MatterCarrier = new ShipThrusterParameters(new Vector3(0.9f, 1.7f, 1f), new Vector3(0f, 0f, -1.2f));
+    public ShipThrusterParameters MatterHarvester = new ShipThrusterParameters(new Vector3(1.7f, 1.1f, 1f), new Vector3(0f, -0.06f, -1.35f));
+    public ShipThrusterParameters Explorer = new ShipThrusterParameters(new Vector3(0.9f, 3.3f, 1f), new Vector3(0f, 0f, -1.2f));
 
     /// <summary>
     /// Lookup ignores case, so "Strafer" and "STRAFER" match alike. Any name not listed, including
@@ -21,17 +22,17 @@ public class ShipsList
         switch (shipName.ToUpper())
         {
             case "DEFAULT":
-                return this.DefaultShip;
+                return DefaultShip;
             case "STRAFER":
-                return this.Strafer;
+                return Strafer;
             case "MATTER CARRIER":
-                return this.MatterCarrier;
+                return MatterCarrier;
             case "MATTER HARVESTER":
-                return this.MatterHarvester;
+                return MatterHarvester;
             case "EXPLORER":
-                return this.Explorer;
+                return Explorer;
             default:
-                return this.DefaultShip;
+                return DefaultShip;
         }
     }
 }
