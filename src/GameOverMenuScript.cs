@@ -207,7 +207,7 @@ public class GameOverMenuScript : MonoBehaviour
             setMessageValue.messageValue = 2;
             SceneManager.LoadScene("MessageScreen", LoadSceneMode.Additive);
         }
-        else if (!GSettings.instance.unlocksExplained && Matter.instance.amount >= 100)
+        else if (!GSettings.instance.unlocksExplained && Matter.instance.amount >= Prizes.prizeCost)
         {
             //Prompt first unlock message screen prior to display
             messageShown = true;
@@ -363,7 +363,7 @@ public class GameOverMenuScript : MonoBehaviour
                 earnPositioned = true;
             }
         }
-        if (Matter.instance.amount >= 100)
+        if (Matter.instance.amount >= Prizes.prizeCost)
         {
             openPrizeB.transform.parent.gameObject.SetActive(true);
             prizePositioned = true;
@@ -415,7 +415,7 @@ public class GameOverMenuScript : MonoBehaviour
                 }
             }
         }
-        if (Matter.instance.amount >= 100)
+        if (Matter.instance.amount >= Prizes.prizeCost)
         {
             openPrizeB.gameObject.SetActive(true);
 

@@ -67,7 +67,7 @@ public class MatterPowerUp : MonoBehaviour
 
                     // Wraps the index at the pool size of 15, so the oldest gem gets reused if
                     // more than 15 are live.
-                    if (currentMatterInstance == 15)
+                    if (currentMatterInstance == pooledAmount)
                     {
                         currentMatterInstance = 0;
                     }
