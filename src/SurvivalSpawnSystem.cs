@@ -83,7 +83,7 @@ public class SurvivalSpawnSystem : MonoBehaviour
             }        
 
             // Removes the first asteroid's lane so a power-up or second asteroid can't share it.
-            xLocations.Remove((int)xPicked); //if a powerup will be spawned remove it
+            xLocations.Remove(xPicked); //if a powerup will be spawned remove it
 
             if (powerUpReady)
             {

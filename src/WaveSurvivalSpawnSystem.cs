@@ -116,7 +116,7 @@ public class WaveSurvivalSpawnSystem : MonoBehaviour
             asteroids[queuedAsteroidIndex].SetActive(true);
             queuedAsteroidIndex++;
  
-            xLocations.Remove((int)xPicked); //if a powerup will be spawned remove it
+            xLocations.Remove(xPicked); //if a powerup will be spawned remove it
 
             if (powerUpReady)
             {
