@@ -53,18 +53,18 @@ public class EnumerateGameObjects : MonoBehaviour {
 	/// Camera, spacing and scroll speed are set per category. Hats change only the spacing and row
 	/// position and keep the camera from the previous category.
 	/// </summary>
-	public IEnumerator populateList(string hatType) {
+	public IEnumerator populateList(string category) {
 		float colliderRadiusBase = 0.4F;
 		// Items spawned by an interrupted run are already in the list, so they are removed here as
 		// well.
 		foreach (GameObject gO in currentlyLoaded)
 			Destroy (gO);
 		Quaternion spawnRot = new Quaternion ();
-		if (hatType == "Unlocks/Hats") {
+		if (category == "Unlocks/Hats") {
 			transform.position = new Vector3 (0, 0, -21.5F);
 			itemSpacing = 1.5F;
 		}
-		if (hatType == "Unlocks/Thrusters") {
+		if (category == "Unlocks/Thrusters") {
 			itemScroller.scrollSpeed = 0.01f;
 			colliderRadiusBase = 0.4F;
 			cam.position = thrustersCameraPosition;
@@ -73,7 +73,7 @@ public class EnumerateGameObjects : MonoBehaviour {
 			spawnRot = Quaternion.Euler (90, 0, 0);
 			itemSpacing = 1F;
 		}
-		if (hatType == "Unlocks/Ships") {
+		if (category == "Unlocks/Ships") {
 			itemScroller.scrollSpeed = 0.03f;
 			colliderRadiusBase = 1F;
 			cam.position = shipsCameraPosition;
@@ -86,12 +86,12 @@ public class EnumerateGameObjects : MonoBehaviour {
 		// limit.
 		itemPosition = -itemSpacing;
 		currentlyLoaded.Clear ();
-		objectList = Resources.LoadAll<GameObject>(hatType);
+		objectList = Resources.LoadAll<GameObject>(category);
 		foreach (GameObject currentObject in objectList) {
 			itemPosition += itemSpacing;
 			//add new game object
 			GameObject tempGO = Instantiate (currentObject, transform.position + new Vector3(itemPosition, 0, 0), spawnRot);
-			if (hatType == "Unlocks/Hats") tempGO.transform.rotation = currentObject.transform.rotation;
+			if (category == "Unlocks/Hats") tempGO.transform.rotation = currentObject.transform.rotation;
 			tempGO.transform.SetParent (transform);
 			tempGO.name = currentObject.name;
 			//add spinny script
