@@ -16,8 +16,7 @@ public class WaveNumberUpdateEffect : MonoBehaviour, IMeshModifier{
         v.GetUIVertexStream(vertexList);
         List<int> indices = new List<int>();
         for (int i = 0; i < vertexList.Count; i++) {
-            UIVertex curr = new UIVertex();
-            curr = vertexList[i];
+            UIVertex curr = vertexList[i];
             // Shifts each vertex by half of its own x value, which stretches the text horizontally
             // by 1.5 about x = 0; for example, x = 10 becomes 15.
             curr.position += new Vector3(curr.position.x / 2f, 0f);
