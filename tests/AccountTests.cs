@@ -41,7 +41,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J1_StartUpReadsTheSavesSetsUpPlayGamesAndLoadsTheCloudSave()
+    public void StartUpReadsTheSavesSetsUpPlayGamesAndLoadsTheCloudSave()
     {
         CloudSaveHolding("Ghost");
         Unlocks.instance.unlockedItems.Add("Red");
@@ -93,7 +93,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J3_FirstRunShowsTheOptInAndSignInGoesOnToScene1()
+    public void FirstRunShowsTheOptInAndSignInGoesOnToScene1()
     {
         CloudSaveHolding("Ghost");
         SplashScene s = Splash();
@@ -116,7 +116,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J3_LaterRunsFadeOutToScene1AndNoSavesTheChoice()
+    public void LaterRunsFadeOutToScene1AndNoSavesTheChoice()
     {
         GSettings.instance.GPMessageShown = true;
         SplashScene s = Splash();
@@ -160,7 +160,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J22_SignInOutButtonPopupAndSavePicker()
+    public void SignInOutButtonPopupAndSavePicker()
     {
         CloudSaveHolding("Ghost");
         PlayGamesPlatform.Activate();
@@ -221,7 +221,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J23_CloudSaveWritesLoadsMergesAndDeletes()
+    public void CloudSaveWritesLoadsMergesAndDeletes()
     {
         Play.Authenticate(null);
         Unlocks.instance.unlockedItems.Add("Red");
@@ -331,7 +331,7 @@ public class AccountTests : GameTest
     }
 
     [Fact]
-    public void J24_DebugMenuWritesEachLineWithItsEffect()
+    public void DebugMenuWritesEachLineWithItsEffect()
     {
         Play.Authenticate(null);
         Text output = Make<Text>("Output");

@@ -56,7 +56,7 @@ public class CustomizeTests : GameTest
     static string[] Names(Shop s) => s.list.transform.Cast<Transform>().Select(t => t.name).ToArray();
 
     [Fact]
-    public void J18_CategoriesListTheirItemsAndTheSelectionShowsNameAndButton()
+    public void CategoriesListTheirItemsAndTheSelectionShowsNameAndButton()
     {
         Shop s = Customize();
         Host.Run(0.6f);
@@ -129,7 +129,7 @@ public class CustomizeTests : GameTest
     }
 
     [Fact]
-    public void J19_EquipRebuildsTheShipAndUnequipGoesBackToDefault()
+    public void EquipRebuildsTheShipAndUnequipGoesBackToDefault()
     {
         Unlocks.instance.unlockedItems.AddRange(new[] { "Strafer", "Red" });
         Shop s = Customize();
@@ -171,7 +171,7 @@ public class CustomizeTests : GameTest
     }
 
     [Fact]
-    public void J20_StorePricesOwnedItemsAndPurchasesThatComplete()
+    public void StorePricesOwnedItemsAndPurchasesThatComplete()
     {
         Shop s = Customize();
         Select(s, "Strafer", "Ships");
@@ -199,7 +199,7 @@ public class CustomizeTests : GameTest
     }
 
     [Fact]
-    public void J15_CustomizerIsReportedOnceWhenBodyAndThrustersAreBothNonDefault()
+    public void CustomizerIsReportedOnceWhenBodyAndThrustersAreBothNonDefault()
     {
         PlayGamesPlatform.Activate();
         PlayGamesPlatform.Instance.Authenticate(null);

@@ -75,7 +75,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J12_RoundResultsSendTheScoreReportAchievementsAndFadeIn()
+    public void RoundResultsSendTheScoreReportAchievementsAndFadeIn()
     {
         Play.Authenticate(null);
         Scores.instance.waves = 5;
@@ -158,7 +158,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J14_AFinishedAdGives65MatterAndTheOverlayCountsItUp()
+    public void AFinishedAdGives65MatterAndTheOverlayCountsItUp()
     {
         MenuScene m = Menu();
         EndRound(m, 1);
@@ -188,7 +188,7 @@ public class MenuTests : GameTest
     [Theory]
     [InlineData(ShowResult.Skipped)]
     [InlineData(ShowResult.Failed)]
-    public void J14_ASkippedOrFailedAdGivesNothing(ShowResult result)
+    public void ASkippedOrFailedAdGivesNothing(ShowResult result)
     {
         Advertisement.result = result;
         MenuScene m = Menu();
@@ -199,7 +199,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J13_MenuButtonsLoadTheirScenesAndBackShowsTheMenuAgain()
+    public void MenuButtonsLoadTheirScenesAndBackShowsTheMenuAgain()
     {
         new GameObject("BlackFade", typeof(CanvasGroup), typeof(BlackFade));
         MenuScene m = Menu();
@@ -236,7 +236,7 @@ public class MenuTests : GameTest
     [InlineData(1)]
     [InlineData(2)]
     [InlineData(3)]
-    public void J13_PickMessageShowsTheMessageForItsValue(int value)
+    public void PickMessageShowsTheMessageForItsValue(int value)
     {
         GameObject[] messages = { new GameObject("AllPrizes"), new GameObject("Matter"), new GameObject("Unlocked") };
         foreach (var o in messages) o.SetActive(false);
@@ -247,7 +247,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J15_LeaderboardAndAchievementsSignInFirstWhenSignedOut()
+    public void LeaderboardAndAchievementsSignInFirstWhenSignedOut()
     {
         MenuScene m = Menu();
         EndRound(m, 1);
@@ -268,7 +268,7 @@ public class MenuTests : GameTest
             "dependant", dependant, "chooseASetting", Choice("chooseASetting", setting), "showDependantWhen", Choice("showDependantWhen", 0));
 
     [Fact]
-    public void J21_EachSettingTogglesWithItsGraphicAndIsAppliedAndSavedOnReturn()
+    public void EachSettingTogglesWithItsGraphicAndIsAppliedAndSavedOnReturn()
     {
         MenuScene m = Menu();
         for (int i = 0; i < settingFields.Length; i++)
@@ -321,7 +321,7 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void J25_UiAnimationsSlideWipeBlinkAndStretch()
+    public void UiAnimationsSlideWipeBlinkAndStretch()
     {
         RectTransform[] items = { Make<RectTransform>("One"), Make<RectTransform>("Two") };
         Vector2[] places = { new Vector2(0, 100), new Vector2(0, 50) };

@@ -44,7 +44,7 @@ public class PrizeTests : GameTest
     }
 
     [Fact]
-    public void J16_TenGemsLandAndARandomUnownedPrizeIsShownAndPaidFor()
+    public void TenGemsLandAndARandomUnownedPrizeIsShownAndPaidFor()
     {
         Matter.instance.amount = 130;
         Unlocks.instance.unlockedItems.Add("Red");
@@ -140,7 +140,7 @@ public class PrizeTests : GameTest
     }
 
     [Fact]
-    public void J17_ATouchAfterASecondTogglesTheViewAndContinueIsSentOnce()
+    public void ATouchAfterASecondTogglesTheViewAndContinueIsSentOnce()
     {
         Camera cam = PrizeView();
         var tap = new GameObject("Tap");

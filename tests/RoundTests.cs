@@ -14,7 +14,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J4_TheShipDashesOneLaneAtATimeAndNeverPastAnEdge()
+    public void TheShipDashesOneLaneAtATimeAndNeverPastAnEdge()
     {
         GameObject ship = Ship();
         var sideways = ship.GetComponent<MoveSideways>();
@@ -51,7 +51,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J4_DodgeSoundIsMutedWhenOffAndMoveForwardHeadsTowardMinusZ()
+    public void DodgeSoundIsMutedWhenOffAndMoveForwardHeadsTowardMinusZ()
     {
         GSettings.instance.dodgeSoundFX = false;
         GameObject ship = Ship();
@@ -65,7 +65,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J7_AWaveMarkerReachingTheShipScoresAWave()
+    public void AWaveMarkerReachingTheShipScoresAWave()
     {
         Ship();
         var scoring = new GameObject("GameScoring", typeof(GameScoring)).GetComponent<GameScoring>();
@@ -84,7 +84,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J7_BannersSetTheirTextsAndColoursAndFade()
+    public void BannersSetTheirTextsAndColoursAndFade()
     {
         WaveBanner banner = Banner();
         var secondary = Wire<SecondaryEventBanner>(new GameObject("Secondary", typeof(RectTransform), typeof(Text), typeof(CanvasGroup)));
@@ -131,7 +131,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J5_WaveModePoolsSpawnsRowsInLanesAndPausesBetweenLongerWaves()
+    public void WaveModePoolsSpawnsRowsInLanesAndPausesBetweenLongerWaves()
     {
         var spawner = WaveSpawner();
         GameObject marker = Host.Objects("Marker")[0];
@@ -177,7 +177,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J6_SurvivalModeSpawnsRowsInLanesAndDropsAShieldInAFreeLane()
+    public void SurvivalModeSpawnsRowsInLanesAndDropsAShieldInAFreeLane()
     {
         var marker = new GameObject("Marker", typeof(MoveForward)).GetComponent<MoveForward>();
         marker.enabled = false;
@@ -207,7 +207,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J8_ShieldsClimbToThreeWithOneMaxedMessagePerClimb()
+    public void ShieldsClimbToThreeWithOneMaxedMessagePerClimb()
     {
         Text banner = Banner().GetComponent<Text>();
         ShieldPowerUp shields = Shields(out GameObject[] layers, out Image[] indicators, out AudioSource breakSound);
@@ -238,7 +238,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J9_MatterPowerUpTurnsFarAsteroidsIntoGemsSparingNeighboursAndNearOnes()
+    public void MatterPowerUpTurnsFarAsteroidsIntoGemsSparingNeighboursAndNearOnes()
     {
         var power = Wire<MatterPowerUp>("MatterPowerUp", "matterGem", Template("Gem"), "matterExplosion", Template("Explosion"));
         GameObject Rock(float z)
@@ -264,7 +264,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J10_PauseFreezesTimeAndResumeCountsDownToTheEarlierScale()
+    public void PauseFreezesTimeAndResumeCountsDownToTheEarlierScale()
     {
         Time.timeScale = 2f;
         var resume = new GameObject("Resume", typeof(RectTransform), typeof(Text), typeof(Button));
@@ -295,7 +295,7 @@ public class RoundTests : GameTest
     }
 
     [Fact]
-    public void J11_HudSpeedScreenshotModeTogglesSoundsAndMatter()
+    public void HudSpeedScreenshotModeTogglesSoundsAndMatter()
     {
         var speed = new GameObject("Speed", typeof(RectTransform), typeof(Text), typeof(SpeedTextUpdater));
         Host.Step();

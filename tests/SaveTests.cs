@@ -4,7 +4,7 @@ using UnityEngine;
 public class SaveTests : GameTest
 {
     [Fact]
-    public void J2_SaveAllThenLoadAllBringsBackTheSixObjects()
+    public void SaveAllThenLoadAllBringsBackTheSixObjects()
     {
         Matter.instance.amount = 250;
         Scores.instance.waves = 12;
@@ -27,7 +27,7 @@ public class SaveTests : GameTest
     }
 
     [Fact]
-    public void J2_AMissingFileLeavesTheDefault()
+    public void AMissingFileLeavesTheDefault()
     {
         Matter.instance.amount = 7;
         SaveAndLoad.SaveMatter();
