@@ -94,7 +94,7 @@ public static class SaveAndLoadCloud {
     public static void AutoSave()
     {
         string descriptionString;
-        byte[] saveDataString;
+        byte[] saveData;
         SavedGameMetadataUpdate updatedMetadata;
 
         Debug.Log("AutoSave Function");
@@ -135,14 +135,14 @@ public static class SaveAndLoadCloud {
             currentGameData = openedData;
 
             descriptionString = "Saved On: " + System.DateTime.Now;
-            saveDataString = CloudDataBundle.SerializeBundle(CloudDataBundle.GetCurrentDataBundle());
+            saveData = CloudDataBundle.SerializeBundle(CloudDataBundle.GetCurrentDataBundle());
 
             updatedMetadata = new SavedGameMetadataUpdate.Builder()
 				.WithUpdatedDescription(descriptionString)
                 .WithUpdatedPlayedTime(openedData.TotalTimePlayed.Add(System.TimeSpan.FromSeconds(Time.realtimeSinceStartup) - lastSaveTime))
 				.Build();
 
-            savedGameClient.CommitUpdate(openedData, updatedMetadata, saveDataString, (commitUpdateReqStat, committedSave) =>
+            savedGameClient.CommitUpdate(openedData, updatedMetadata, saveData, (commitUpdateReqStat, committedSave) =>
             {
                 currentGameData = committedSave;
                 if (commitUpdateReqStat == SavedGameRequestStatus.Success)
